@@ -20,6 +20,7 @@ namespace KNmConmaBD.ServiceReference {
         object AS_DataRequest(string ProviderName, object[] Data);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://kactus/IKNmConmaWCF/AS_GetProviderNames", ReplyAction="http://kactus/IKNmConmaWCF/AS_GetProviderNamesResponse")]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(object[]))]
         object AS_GetProviderNames();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://kactus/IKNmConmaWCF/AS_GetParams", ReplyAction="http://kactus/IKNmConmaWCF/AS_GetParamsResponse")]
