@@ -13,6 +13,7 @@ namespace KNmConmaBD.Tests
     public sealed class StandIn : IDisposable
     {
         public const string Service = "AppServer";
+        public static readonly object[] Codes = { "NM001", "jperez", "PC01", "1", "NM", "10", "CO" };
         public readonly string HostPort;
         private Process process;
 
@@ -48,10 +49,22 @@ namespace KNmConmaBD.Tests
                 throw new TimeoutException("The stand-in did not start at " + HostPort);
         }
 
+        /// <summary>A KNmConma that has run Set_Appserver and ProgramLogin against this server.</summary>
+        public KNmConma LogIn()
+        {
+            var conma = new KNmConma();
+            conma.Set_Appserver(HostPort, Service);
+            object dataOut;
+            string error;
+            if (conma.ProgramLogin(Codes, out dataOut, out error) != 0)
+                throw new InvalidOperationException(error);
+            return conma;
+        }
+
         public void Kill()
         {
             process.Kill();
-            process.WaitForExit();
+            process.WaitForExit(10000);
         }
 
         public void Dispose()
