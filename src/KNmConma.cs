@@ -176,6 +176,8 @@ namespace KNmConmaBD
             g_valueA = valueA;
             g_valueB = valueB;
             var srv = new ServiceWrapper<ServiceReference.IAppServerWcf>(valueA, valueB);
+            if (com != null)
+                ((IClientChannel)com).Abort();
             com = srv.Channel;
         }
 
