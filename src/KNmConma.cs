@@ -644,9 +644,7 @@ namespace KNmConmaBD
                 // check is made on this side.
                 object[] _pDataIN = (object[])pDataIN;
 
-                int resp = com.GenerarRMT(_pDataIN);
-
-                return resp;
+                return com.GenerarRMT(_pDataIN);
             }
             catch (FaultException ex)
             {
