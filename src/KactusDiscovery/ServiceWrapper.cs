@@ -8,17 +8,17 @@ using System.ServiceModel.Description;
 namespace KactusDiscovery
 {
     /// <summary>
-    /// Builds the channel of T to the service at net.tcp://{valueA}/{valueB}, where valueA is the
-    /// application server's host and port and valueB the service's name.
+    /// Builds the channel of T to the service at net.tcp://{serverAddress}/{serviceName}, where
+    /// serverAddress is the application server's host and port.
     /// </summary>
     public class ServiceWrapper<T>
     {
         public T Channel { get; private set; }
 
-        public ServiceWrapper(string valueA, string valueB)
+        public ServiceWrapper(string serverAddress, string serviceName)
         {
             var factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None),
-                new EndpointAddress("net.tcp://" + valueA + "/" + valueB));
+                new EndpointAddress("net.tcp://" + serverAddress + "/" + serviceName));
             KnownTypesBehavior.ApplyTo(factory.Endpoint);
             Channel = factory.CreateChannel();
         }
